@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 public class GameStarter : MonoBehaviour
 {
-	private List<string> kupioneRzeczy;
+	private List<string> kupioneRzeczy = new List<string>();
 	public string SKUdoKupienia;
 
     public Text winCountText;

@@ -9,6 +9,7 @@ public class galvevioCtrl : MonoBehaviour
     void Start()
     {
         getInstance = this;   
+        StartCoroutine("getRandomGalvevio");
     }
 
     IEnumerator getRandomGalvevio()
