@@ -163,7 +163,7 @@ namespace UnityEngine
 			hitInfo = default;
 			var o = origin.n;
 			var d = N.Vector3.Normalize(direction.n);
-			foreach (var box in Engine.boxes().Where(b => !(Engine.less(b.min, o) && Engine.less(o, b.max))))
+			foreach (var box in Engine.active<BoxCollider>().Where(b => !(Engine.less(b.min, o) && Engine.less(o, b.max))))
 			{
 				var lo = N.Vector3.Min((box.min - o) / d, (box.max - o) / d);
 				var hi = N.Vector3.Max((box.min - o) / d, (box.max - o) / d);
@@ -254,8 +254,7 @@ namespace UnityEngine
 
 		internal static object call(MonoBehaviour m, string method, params object[] args) =>
 			m ? m.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(m, args) : null;
-		static List<T> active<T>() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
-		internal static List<BoxCollider> boxes() => active<BoxCollider>();
+		internal static List<T> active<T>() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
 		internal static bool less(N.Vector3 a, N.Vector3 b) => a.X < b.X && a.Y < b.Y && a.Z < b.Z;
 
 		// Awake and OnEnable run as a script is added; a public field of a [Serializable] class type
@@ -313,8 +312,8 @@ namespace UnityEngine
 			}
 			active<MonoBehaviour>().ForEach(m => call(m, "FixedUpdate"));
 			var now = new HashSet<(Collider, Collider)>();
-			foreach (var trigger in boxes().Where(b => b.isTrigger))
-				foreach (var other in boxes().Where(b => b != trigger && less(N.Vector3.Max(b.min, trigger.min), N.Vector3.Min(b.max, trigger.max))))
+			foreach (var trigger in active<BoxCollider>().Where(b => b.isTrigger))
+				foreach (var other in active<BoxCollider>().Where(b => b != trigger && less(N.Vector3.Max(b.min, trigger.min), N.Vector3.Min(b.max, trigger.max))))
 					if (now.Add((trigger, other)) && !touching.Contains((trigger, other)))
 						trigger.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(m => call(m, "OnTriggerEnter", other));
 			touching = now;
