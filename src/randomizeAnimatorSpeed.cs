@@ -69,7 +69,9 @@ public class randomizeAnimatorSpeed : MonoBehaviour
             yield return null;
         }
 
-        // Restarts itself to pick the next target.
+        // Waits a frame, then restarts itself to pick the next target; a pick within 5 units
+        // thus waits again instead of restarting at once without end.
+        yield return null;
         StartCoroutine("setTarget");
     }
 }

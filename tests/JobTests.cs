@@ -283,8 +283,15 @@ public class JobTests
 		swimmer.transform.position = new Vector3(0, 0, 0);
 		frames(1);
 		swimmer.transform.position = target.position + new Vector3(1, 0, 0);
-		frames(1);
+		// A pick of the same target waits a frame and picks again.
+		frames(40);
 		Assert.Equal(new[] { group.GetChild(0), swimmer.transform }, water.cywilsInTheSea);
-		Assert.True(facing(swimmer.transform, targets.Single(t => t != target)));
+		var other = targets.Single(t => t != target);
+		Assert.True(facing(swimmer.transform, other));
+		// With one child left, the pick near the swimmer is the same one, frame after frame.
+		target.SetParent(null);
+		swimmer.transform.position = other.position + new Vector3(0, 0, 1);
+		frames(2);
+		Assert.True(facing(swimmer.transform, other));
 	}
 }
