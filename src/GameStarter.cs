@@ -52,9 +52,9 @@ public class GameStarter : MonoBehaviour
 	{
 		// Stores the first ticked toggle's index; with none ticked, cLvl keeps its old value and
 		// Lvl1 still loads.
-		for (int i = 0 ; i < selectMission.getInstnace.transform.childCount; i ++)
+		for (int i = 0 ; i < selectMission.getInstance.transform.childCount; i ++)
 		{
-			if (selectMission.getInstnace.transform.GetChild (i).GetComponent<Toggle> ().isOn) {
+			if (selectMission.getInstance.transform.GetChild (i).GetComponent<Toggle> ().isOn) {
 				PlayerPrefs.SetInt ("cLvl", i);
 				break;
 			}

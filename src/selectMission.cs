@@ -3,10 +3,10 @@ using UnityEngine;
 // Dzieci obiektu trzymają Toggle misji.
 public class selectMission : MonoBehaviour
 {
-	public static selectMission getInstnace;
+	public static selectMission getInstance;
 
 	void Awake()
 	{
-		getInstnace = this;
+		getInstance = this;
 	}
 }
