@@ -15,12 +15,12 @@ public class mainCharacterCtrl : MonoBehaviour
 	// czy jetpack aktywny czy nie
 	private bool jetpackBool;
 	public GameObject cameraDie;
-	// canvas stats wyœwietlany podczas rozgrywki
+	// canvas stats wyświetlany podczas rozgrywki
 	public GameObject UIGry;
 	private float yPos;
-	// wartoœæ do których ma doskoczyæ obiekt
+	// wartość do których ma doskoczyć obiekt
 	private float wartoscPodskoku;
-	// czy obiekt znajduje siê w skoku
+	// czy obiekt znajduje się w skoku
 	private bool koniecSkoku;
 
 	void OnEnable()
@@ -39,7 +39,7 @@ public class mainCharacterCtrl : MonoBehaviour
 
 		var movement = new Vector3(CnControls.CnInputManager.GetAxis("Horizontal"), CnControls.CnInputManager.GetAxis("Vertical"), 0);
 
-		// jeœli pos nie znajduje siê w centrum i jetpack nieaktywny to wykonaj instrukcjê
+		// jeśli pos nie znajduje się w centrum i jetpack nieaktywny to wykonaj instrukcję
 		if (movement.sqrMagnitude > 0.001f && jetpackBool==false)
 		{
 			if (globalData.dane.animatorGlownejPostaci.GetBool("biegnie")==false)
@@ -58,12 +58,12 @@ public class mainCharacterCtrl : MonoBehaviour
 				globalData.dane.animatorGlownejPostaci.SetBool("biegnie", true);
 			} 
 		} 
-		//jeœli u¿ytkownik nie wciska przycisków, postaæ siê na miejscu nie rusza, w innym wypadku wykonaj instrukcjê if
+		//jeśli użytkownik nie wciska przycisków, postać się na miejscu nie rusza, w innym wypadku wykonaj instrukcję if
 		else if (jetpackBool == false && globalData.dane.animatorGlownejPostaci != null)
 		{
 			if (globalData.dane.animatorGlownejPostaci.GetBool("biegnie") == true)
 			{
-					// zatrzymanie biegania jeœli ma aktywn¹ animacje
+					// zatrzymanie biegania jeśli ma aktywną animacje
 				 globalData.dane.animatorGlownejPostaci.SetBool("biegnie", false);
 			}
 		}
@@ -107,7 +107,7 @@ public class mainCharacterCtrl : MonoBehaviour
         }
 	}
 
-	//funkcja jetpackbool odpowiada za aktywnoœæ jetpacka. je¿eli jetpack czynny - postaæ w powietrze
+	//funkcja jetpackbool odpowiada za aktywność jetpacka. jeżeli jetpack czynny - postać w powietrze
 	public void jetpack()
 	{
 		wartoscPodskoku = 0.5f;
