@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 public class mainCharacterCtrl : MonoBehaviour
 {
-	private CharacterController _rBody;
+	private CharacterController _characterController;
 	public float _speedMovement;
 	private GameObject mainCamera;
 	public float rotateSpeed;
@@ -25,7 +25,7 @@ public class mainCharacterCtrl : MonoBehaviour
 
 	void OnEnable()
 	{
-		_rBody = this.GetComponent<CharacterController>();
+		_characterController = this.GetComponent<CharacterController>();
 		// These session counters reset every time the component is enabled.
 		PlayerPrefs.SetInt("expGained", 0);
 		PlayerPrefs.SetInt("coinsEarned", 0);
@@ -49,7 +49,7 @@ public class mainCharacterCtrl : MonoBehaviour
 
 			// Only with the jetpack off, the joystick vertical axis maps to camera forward, at a
 			// fixed 0.25 per physics step.
-			_rBody.Move(Camera.main.transform.TransformDirection(movement.x, 0, movement.y)*0.25f);
+			_characterController.Move(Camera.main.transform.TransformDirection(movement.x, 0, movement.y)*0.25f);
 		} 
 		else if(movement.sqrMagnitude>0.001f && jetpackBool==true)
 		{
@@ -100,7 +100,7 @@ public class mainCharacterCtrl : MonoBehaviour
 
 	public void podskok()
 	{
-        if (_rBody.isGrounded)
+        if (_characterController.isGrounded)
         {
             wartoscPodskoku = 0.3f;
             StartCoroutine("lecDoGory");
