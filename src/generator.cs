@@ -69,18 +69,18 @@ public class generator : MonoBehaviour
         {
             for (int x = 0; x < sizeOfGrid.x; x++)
             {
-                for (int y = 0; y < sizeOfGrid.z; y++)
+                for (int z = 0; z < sizeOfGrid.z; z++)
                 {
                     if (createdObjs.Count < objectsToCreate)
                     {
                         if(randomize){
                             // One chance in five per cell.
                             if (UnityEngine.Random.Range(0,5) == 1){
-                                createObj(x,y);
+                                createObj(x,z);
                             }
                         }
                         else{
-                            createObj(x,y);
+                            createObj(x,z);
                         }
                     }
                     //Przerywamy pętle jeżeli stworzono wystarczającą liczbę obiektów
