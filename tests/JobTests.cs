@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job of ../shared/JOBS.md, each on a scene built on the engine stand-in. The engine's
+// One test for each job the scripts do, each on a scene built on the engine stand-in. The engine's
 // state is static, so all stay in this one class, whose tests xunit runs one at a time.
 public class JobTests
 {
